@@ -150,12 +150,11 @@ public class CarController : MonoBehaviour
         {
             NosButton_Released();
         }
-        // Game over fires every frame while the truck stays ahead, because nothing here sets isHit
-        // to stop it.
+        // The truck ahead of the car ends the run once: CarHit_GameOver sets isHit, which stops
+        // Update from the next frame on.
         if (zombieTruck.transform.position.z > transform.position.z)
         {
-            gameObject.transform.GetChild(PlayerPrefs.GetInt("SelectedCar", 0)).gameObject.GetComponent<AudioSource>().Stop();
-            gameController.GetComponent<GameController>().GameOver();
+            CarHit_GameOver();
         }
         // Steer 0 means buttons or arrow keys turning the car's heading; Steer 1 means tilt and
         // buttons shifting x directly. The tilt branch nested inside the Steer 0 branch can never

@@ -125,7 +125,7 @@ public class GameController : MonoBehaviour
     void Update ()
     {
 
-        if (Input.GetKeyUp(KeyCode.Space))
+        if (Input.GetKeyUp(KeyCode.Space) || CALROLINGlobalVariables.fireBullet)
         {
             Fire();
         }
@@ -318,12 +318,12 @@ public class GameController : MonoBehaviour
             {
                 if(PlayerPrefs.GetInt("ZombieKill",0) >= killZombies)
                 {
-                    // The reward uses the count before the increment, but the label uses the count
-                    // after it. With a count of 1 the player gets 500 and sees 1000.
+                    // The reward and its label use the count before the increment: a first kill
+                    // mission pays and shows 500.
                     totalCash += 500 * PlayerPrefs.GetInt("Mission1Played");
-                    PlayerPrefs.SetInt("Mission1Played", PlayerPrefs.GetInt("Mission1Played") + 1);
                     missionStatusText.SetActive(true);
                     missionStatusText.GetComponent<Text>().text = "Mission Complete \n" + 500 * PlayerPrefs.GetInt("Mission1Played");
+                    PlayerPrefs.SetInt("Mission1Played", PlayerPrefs.GetInt("Mission1Played") + 1);
                 }
                 else
                 {
@@ -341,9 +341,9 @@ public class GameController : MonoBehaviour
                 if(PlayerPrefs.GetInt("Time",0) <= 0 )
                 {
                     totalCash += 300 * PlayerPrefs.GetInt("Mission2Played");
-                    PlayerPrefs.SetInt("Mission2Played", PlayerPrefs.GetInt("Mission2Played") + 1);
                     missionStatusText.SetActive(true);
                     missionStatusText.GetComponent<Text>().text = "Mission Complete \n" + 300 * PlayerPrefs.GetInt("Mission2Played");
+                    PlayerPrefs.SetInt("Mission2Played", PlayerPrefs.GetInt("Mission2Played") + 1);
                 }
                 else
                 {
@@ -358,9 +358,9 @@ public class GameController : MonoBehaviour
                 if(car.GetComponent<CarController>().distanceCovered >= distanceSurvived)
                 {
                     totalCash += 400 * PlayerPrefs.GetInt("Mission3Played");
-                    PlayerPrefs.SetInt("Mission3Played", PlayerPrefs.GetInt("Mission3Played") + 1);
                     missionStatusText.SetActive(true);
                     missionStatusText.GetComponent<Text>().text = "Mission Complete \n" + 400 * PlayerPrefs.GetInt("Mission3Played");
+                    PlayerPrefs.SetInt("Mission3Played", PlayerPrefs.GetInt("Mission3Played") + 1);
                 }
                 else
                 {
@@ -443,6 +443,9 @@ public class GameController : MonoBehaviour
 
     public void Fire()
     {
+        if (CALROLINGlobalVariables.User_Bullets <= 0)
+            return;
+        CALROLINGlobalVariables.User_Bullets--;
         audioSource.PlayOneShot(bulletSound);
         // The muzzle point is picked by the SelectedCar index, so bulletPlaceHolder needs an entry
         // for every car.

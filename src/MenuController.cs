@@ -246,6 +246,7 @@ public class MenuController : MonoBehaviour
     public void Setting_Btn()
     {
         audioSource.PlayOneShot(buttonClick);
+        settingScreen.SetActive(true);
     }
     public void Back_Setting_Btn()
     {
