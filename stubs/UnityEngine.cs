@@ -436,7 +436,7 @@ namespace UnityEngine
         public void Stop() { lastPlayed = null; }
     }
 
-    public enum FogMode { Linear, Exponential, ExponentialSquared }
+    public enum FogMode { Linear }
 
     public static class RenderSettings
     {

@@ -10,7 +10,7 @@ namespace VoxelBusters.Utility
 
 namespace VoxelBusters.NativePlugins
 {
-    public enum eShareResult { Closed, Shared }
+    public enum eShareResult { Shared }
 
     public class ShareSheet
     {
