@@ -55,11 +55,6 @@ static class Play
         return Object.FindObjectsOfType(typeof(T)).Cast<T>().First();
     }
 
-    public static GameObject Find(string name)
-    {
-        return GameObject.Find(name);
-    }
-
     public static string Text(string name)
     {
         return GameObject.Find(name).GetComponent<Text>().text;

@@ -42,7 +42,7 @@ public class RaceTests
         Play.Run("press N", "wait 2", "release N");
         Assert.True(follow.distance >= 18);
 
-        Play.Find("ZombieTruck").transform.position = car.transform.position - new Vector3(0, 0, 2);
+        GameObject.Find("ZombieTruck").transform.position = car.transform.position - new Vector3(0, 0, 2);
         Play.Run("wait 0.05");
         Assert.Equal(8, follow.height);
     }
@@ -142,7 +142,7 @@ public class RaceTests
         Play.Race();
         GameController game = Play.Get<GameController>();
         Play.Run("press Space", "release Space", "wait 0.05");
-        GameObject bullet = Play.Find("Bullet(Clone)");
+        GameObject bullet = GameObject.Find("Bullet(Clone)");
         Assert.InRange(bullet.transform.position.z, game.bulletPlaceHolder[0].position.z, game.bulletPlaceHolder[0].position.z + 20);
         Assert.Equal(500, bullet.GetComponent<Rigidbody>().velocity.z, 1);
         Assert.Equal(499, CALROLINGlobalVariables.User_Bullets);
@@ -150,11 +150,11 @@ public class RaceTests
         Play.Run("hit Bullet(Clone) Zombie");
         Assert.Equal(1, PlayerPrefs.GetInt("ZombieKill"));
         Assert.Equal("122", game.timer.text);
-        Assert.Null(Play.Find("Bullet(Clone)"));
+        Assert.Null(GameObject.Find("Bullet(Clone)"));
 
         Object.Instantiate(Play.Get<SpawnTraffic>().trafficCars[0], new Vector3(0, 0, 50), Quaternion.identity);
         Play.Run("call GameController Fire", "hit Bullet(Clone) Traffic");
-        Assert.Null(Play.Find("Bullet(Clone)"));
+        Assert.Null(GameObject.Find("Bullet(Clone)"));
     }
 
     [Fact]
@@ -183,11 +183,11 @@ public class RaceTests
         for (int hit = 1; hit < hitsNeeded; hit++)
             Play.Run("call GameController Fire", "hit Bullet(Clone) Hurdle");
         Assert.True(hurdle.activeInHierarchy);
-        Assert.Null(Play.Find("Bullet(Clone)"));
+        Assert.Null(GameObject.Find("Bullet(Clone)"));
 
         Play.Run("call GameController Fire", "hit Bullet(Clone) Hurdle");
         Assert.False(hurdle.activeInHierarchy);
-        Assert.NotNull(Play.Find("Explosion(Clone)"));
+        Assert.NotNull(GameObject.Find("Explosion(Clone)"));
     }
 
     [Fact]
@@ -224,7 +224,7 @@ public class RaceTests
         Play.Run("release N");
 
         Assert.True(Play.Get<SpawnTraffic>().enabled);
-        Assert.NotNull(Play.Find("Traffic(Clone)"));
+        Assert.NotNull(GameObject.Find("Traffic(Clone)"));
         Play.Run("hit Car Traffic");
         Assert.True(CALROLINGlobalVariables.CarCollided);
         Assert.True(Play.Get<GameController>().gameOverScreen.activeSelf);

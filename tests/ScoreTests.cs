@@ -39,8 +39,8 @@ public class ScoreTests
     public void TimeTrialCountsDownToTheEndOfTheRunAndPostsItsBest()
     {
         string name = "Trial" + Guid.NewGuid().ToString("N").Substring(0, 6);
-        Play.Menu("pref RemoveAds 1");
-        Play.Run("set RegisterInput " + name, "call MenuController Submit_Register", "wait 0.02", "pref GameMode 2", "call MenuController Play_Btn", "wait 60.1");
+        RegisterAndRace(name, 2);
+        Play.Run("wait 60.1");
         Assert.Equal("60", Play.Text("Timer"));
         Assert.False(Play.Get<GameController>().gameOverScreen.activeSelf);
 
@@ -54,11 +54,17 @@ public class ScoreTests
         Assert.Equal(new[] { name, best.ToString() }, Cells(Play.Get<MenuController>().userPostion_Row).Skip(1));
     }
 
-    /// <summary>A new player on a fresh device registers, and an endless run ends after that time.</summary>
-    static int RegisterAndCrashAfter(string name, float seconds)
+    /// <summary>A new player on a fresh device registers and starts a race in that mode.</summary>
+    static void RegisterAndRace(string name, int gameMode)
     {
         Play.Menu("pref RemoveAds 1");
-        Play.Run("set RegisterInput " + name, "call MenuController Submit_Register", "wait 0.02", "pref GameMode 1", "call MenuController Play_Btn");
+        Play.Run("set RegisterInput " + name, "call MenuController Submit_Register", "wait 0.02", "pref GameMode " + gameMode, "call MenuController Play_Btn");
+    }
+
+    /// <summary>A new player registers, and an endless run ends after that time.</summary>
+    static int RegisterAndCrashAfter(string name, float seconds)
+    {
+        RegisterAndRace(name, 1);
         Play.Run("wait " + seconds, "call CarController CarHit_GameOver", "wait 0.02");
         return PlayerPrefs.GetInt("HighScore");
     }
