@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -16,38 +17,46 @@ public static class Commands
             return;
         string argument = words.Length > 1 ? words[1] : "";
         string value = words.Length > 2 ? words[2] : "";
-        switch (words[0])
+        try
         {
-            case "pref":
-                PlayerPrefs.SetInt(argument, int.Parse(value));
-                break;
-            case "press":
-                Input.Press(System.Enum.Parse<KeyCode>(argument));
-                break;
-            case "release":
-                Input.Release(System.Enum.Parse<KeyCode>(argument));
-                break;
-            case "tilt":
-                Input.acceleration = new Vector3(Number(argument), 0, 0);
-                break;
-            case "wait":
-                Engine.Run(Number(argument));
-                break;
-            case "call":
-                Call(argument, value, output);
-                break;
-            case "set":
-                Set(argument, value, output);
-                break;
-            case "hit":
-                Hit(argument, value, output);
-                break;
-            case "show":
-                Show(output);
-                break;
-            default:
-                output.WriteLine("unknown command: " + words[0]);
-                break;
+            switch (words[0])
+            {
+                case "pref":
+                    PlayerPrefs.SetInt(argument, int.Parse(value));
+                    break;
+                case "press":
+                    Input.Press(System.Enum.Parse<KeyCode>(argument));
+                    break;
+                case "release":
+                    Input.Release(System.Enum.Parse<KeyCode>(argument));
+                    break;
+                case "tilt":
+                    Input.acceleration = new Vector3(Number(argument), 0, 0);
+                    break;
+                case "wait":
+                    Engine.Run(Number(argument));
+                    break;
+                case "call":
+                    Call(argument, value, output);
+                    break;
+                case "set":
+                    Set(argument, value, output);
+                    break;
+                case "hit":
+                    Hit(argument, value, output);
+                    break;
+                case "show":
+                    Show(output);
+                    break;
+                default:
+                    output.WriteLine("unknown command: " + words[0]);
+                    break;
+            }
+        }
+        catch (System.Exception error) when (error is System.FormatException || error is System.ArgumentException)
+        {
+            // A misspelt key or number.
+            output.WriteLine(error.Message);
         }
     }
 
@@ -56,10 +65,13 @@ public static class Commands
     {
         System.Type type = typeof(GameController).Assembly.GetType(typeName);
         Object component = type == null ? null : Object.FindObjectsOfType(type).FirstOrDefault();
+        System.Reflection.MethodInfo action = type?.GetMethod(method, System.Type.EmptyTypes);
         if (component == null)
             output.WriteLine("no " + typeName + " in the scene");
+        else if (action == null)
+            output.WriteLine("no method " + method + " without arguments on " + typeName);
         else
-            type.GetMethod(method).Invoke(component, null);
+            action.Invoke(component, null);
     }
 
     static void Set(string name, string value, TextWriter output)
@@ -89,18 +101,56 @@ public static class Commands
             Engine.Contact(first, second);
     }
 
-    /// <summary>What a player sees: texts, bars, open screens, the car, the banner and interstitials.</summary>
+    /// <summary>What a player sees: texts, bars, open screens, the car and its gun, the menu's backdrop or
+    /// the race's scenery, road and what is on it, the camera, sky and lights, music and sound, the
+    /// steering controls, the banner and interstitials. Each line only where the scene has it.</summary>
     static void Show(TextWriter output)
     {
-        foreach (Text text in Object.FindObjectsOfType(typeof(Text)).Cast<Text>())
+        GameObject[] active = Find<Transform>().Select(t => t.gameObject).ToArray();
+        foreach (Text text in Find<Text>())
             output.WriteLine(text.gameObject.name + ": " + text.text.Replace("\n", " "));
-        foreach (Image bar in Object.FindObjectsOfType(typeof(Image)).Cast<Image>())
+        foreach (Image bar in Find<Image>())
             output.WriteLine(bar.gameObject.name + ": fill " + bar.fillAmount.ToString("F2") + ", width " + bar.rectTransform.localScale.x.ToString("F2"));
-        output.WriteLine("screens: " + string.Join(", ", Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Select(t => t.gameObject.name).Where(n => n.EndsWith("Screen"))));
-        CarController car = Object.FindObjectsOfType(typeof(CarController)).Cast<CarController>().FirstOrDefault();
+        output.WriteLine("screens: " + string.Join(", ", active.Select(o => o.name).Where(n => n.EndsWith("Screen"))));
+        CarController car = Find<CarController>().FirstOrDefault();
         if (car != null)
             output.WriteLine("car: position " + car.transform.position + ", speed " + car.moveSpeed.ToString("F1"));
+        List(output, "car model", active.Where(o => o.name.StartsWith("CarModel")).Select(o => o.name));
+        List(output, "gun", active.Where(o => o.name.StartsWith("Gun")).Select(o => o.name));
+        List(output, "backdrop", Find<MenuController>().Select(menu => "at " + menu.transform.position));
+        List(output, "scenery", Find<GameController>().SelectMany(game => game.enviorments).Where(o => o.activeInHierarchy).Select(o => o.name));
+        List(output, "props", Find<ProbController>().Select(prop => prop.gameObject.name + " at " + prop.transform.position));
+        List(output, "road", Find<TrackController>().Select(track => track.gameObject.name + " at " + track.transform.position + " " + track.GetComponent<MeshRenderer>().material?.name));
+        List(output, "hurdles", GameObject.FindGameObjectsWithTag("Hurdle").Select(o => "at " + o.transform.position));
+        List(output, "traffic", GameObject.FindGameObjectsWithTag("Traffic").Select(o => "at " + o.transform.position));
+        List(output, "explosions", active.Where(o => o.name.StartsWith("Explosion")).Select(o => "at " + o.transform.position));
+        if (Camera.main != null)
+            output.WriteLine("camera: position " + Camera.main.transform.position + (Camera.main.transform.parent == null ? ", off the rig" : ", on the rig"));
+        foreach (Button_Manager buttons in Find<Button_Manager>())
+            output.WriteLine("sky: " + RenderSettings.skybox?.name + ", light: " + string.Join(", ", new[] { buttons.dayDirectionalLight, buttons.nightDirectionalLight }.Where(o => o.activeSelf).Select(o => o.name))
+                + ", headlights " + (buttons.carsHeadLights.Any(o => o.activeInHierarchy) ? "on" : "off"));
+        List(output, "music", Find<AudioSource>().Where(source => source.gameObject.name.Contains("Music")).Select(Sound));
+        List(output, "sound", Find<AudioSource>().Where(source => !source.gameObject.name.Contains("Music")).Select(Sound));
+        if (car != null)
+            List(output, "steering", new[] { car.steer_Buttons, car.steer_Accelorometer }.Where(o => o.activeSelf).Select(o => o.name));
         output.WriteLine("banner: " + (GoogleAd.Instance.bannerShown ? "shown" : "hidden") + ", interstitials shown: " + GoogleAd.Instance.interstitialsShown);
+    }
+
+    static IEnumerable<T> Find<T>() where T : Component
+    {
+        return Object.FindObjectsOfType(typeof(T)).Cast<T>();
+    }
+
+    /// <summary>One line of the label and its items, when there are any.</summary>
+    static void List(TextWriter output, string label, IEnumerable<string> items)
+    {
+        if (items.Any())
+            output.WriteLine(label + ": " + string.Join(", ", items));
+    }
+
+    static string Sound(AudioSource source)
+    {
+        return source.gameObject.name + (source.enabled ? " on" : " off") + " at volume " + source.volume.ToString("F2");
     }
 
     static float Number(string text)

@@ -115,7 +115,7 @@ public static class Scenes
             carController.carBodys[i] = NewObject("CarBody", model.transform);
             Transform gunMount = carController.carBodys[i].transform;
             for (int level = 0; level < 3; level++)
-                gunMount = NewObject("GunMount", gunMount).transform;
+                gunMount = NewObject("Mount", gunMount).transform;
             for (int gun = 0; gun < 3; gun++)
                 NewObject("Gun" + gun, gunMount, false);
             carController.nosEffect[i] = NewObject("NosEffect", model.transform, false);
