@@ -124,13 +124,15 @@ public static class Commands
         List(output, "hurdles", GameObject.FindGameObjectsWithTag("Hurdle").Select(o => "at " + o.transform.position));
         List(output, "traffic", GameObject.FindGameObjectsWithTag("Traffic").Select(o => "at " + o.transform.position));
         List(output, "explosions", active.Where(o => o.name.StartsWith("Explosion")).Select(o => "at " + o.transform.position));
-        if (Camera.main != null)
-            output.WriteLine("camera: position " + Camera.main.transform.position + (Camera.main.transform.parent == null ? ", off the rig" : ", on the rig"));
+        Camera camera = Camera.main;
+        if (camera != null)
+            output.WriteLine("camera: position " + camera.transform.position + (camera.transform.parent == null ? ", off the rig" : ", on the rig"));
         foreach (Button_Manager buttons in Find<Button_Manager>())
             output.WriteLine("sky: " + RenderSettings.skybox?.name + ", light: " + string.Join(", ", new[] { buttons.dayDirectionalLight, buttons.nightDirectionalLight }.Where(o => o.activeSelf).Select(o => o.name))
                 + ", headlights " + (buttons.carsHeadLights.Any(o => o.activeInHierarchy) ? "on" : "off"));
-        List(output, "music", Find<AudioSource>().Where(source => source.gameObject.name.Contains("Music")).Select(Sound));
-        List(output, "sound", Find<AudioSource>().Where(source => !source.gameObject.name.Contains("Music")).Select(Sound));
+        ILookup<bool, AudioSource> isMusic = Find<AudioSource>().ToLookup(source => source.gameObject.name.Contains("Music"));
+        List(output, "music", isMusic[true].Select(Sound));
+        List(output, "sound", isMusic[false].Select(Sound));
         if (car != null)
             List(output, "steering", new[] { car.steer_Buttons, car.steer_Accelorometer }.Where(o => o.activeSelf).Select(o => o.name));
         output.WriteLine("banner: " + (GoogleAd.Instance.bannerShown ? "shown" : "hidden") + ", interstitials shown: " + GoogleAd.Instance.interstitialsShown);
@@ -144,8 +146,9 @@ public static class Commands
     /// <summary>One line of the label and its items, when there are any.</summary>
     static void List(TextWriter output, string label, IEnumerable<string> items)
     {
-        if (items.Any())
-            output.WriteLine(label + ": " + string.Join(", ", items));
+        string line = string.Join(", ", items);
+        if (line != "")
+            output.WriteLine(label + ": " + line);
     }
 
     static string Sound(AudioSource source)
