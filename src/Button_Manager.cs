@@ -33,12 +33,12 @@ public class Button_Manager : MonoBehaviour {
         if(PlayerPrefs.GetInt("IsMusic") == 1)
         {
             musicAudioSource.GetComponent<AudioSource>().enabled = true;
-            musicAudioSource.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("MusicVal");
+            musicAudioSource.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("MusicVal")/100 * 70f;
         }
         else if(PlayerPrefs.GetInt("IsMusic") == 0)
         {
             musicAudioSource.GetComponent<AudioSource>().enabled = false;
-            musicAudioSource.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("MusicVal");
+            musicAudioSource.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("MusicVal")/100 * 70f;
         }
        
 
@@ -292,7 +292,10 @@ public class Button_Manager : MonoBehaviour {
             {
                 soundAudioSource[i].GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("SoundVal");
             }
-            // As in Setting, only the click source is turned back on while the race is paused.
+            // Sources 0, 1 and the click source are turned back on. Sources 2 to 5 stay as Paused
+            // left them until Resume runs.
+            soundAudioSource[0].GetComponent<AudioSource>().enabled = true;
+            soundAudioSource[1].GetComponent<AudioSource>().enabled = true;
             soundAudioSource[6].GetComponent<AudioSource>().enabled = true;
         }
         else if (!soundToggle.isOn)

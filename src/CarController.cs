@@ -131,12 +131,11 @@ public class CarController : MonoBehaviour
             }
         }
         speed.text = (int)moveSpeed + "";
-        // The drain is 0.005 per frame rather than per second, so a full bar lasts about 200
-        // frames and empties faster at higher frame rates.
+        // The drain is 0.3 per second, so a full bar lasts about 3.3 seconds at any frame rate.
         if (nosEffect[PlayerPrefs.GetInt("SelectedCar")].activeInHierarchy && nosBar.fillAmount > 0 && nosBar2.fillAmount > 0 && isNosOn)
         {
-            nosBar.fillAmount -= 0.005f;
-            nosBar2.fillAmount -= 0.005f;
+            nosBar.fillAmount -= 0.3f * Time.deltaTime;
+            nosBar2.fillAmount -= 0.3f * Time.deltaTime;
         }
         else if (nosBar.fillAmount < 0.01f && nosBar2.fillAmount < 0.01f && isNosOn)
         {

@@ -261,6 +261,8 @@ public class GameController : MonoBehaviour
 
     public void GameOver()
     {
+        // The countdown ends with the run, so it can't call GameOver a second time.
+        CancelInvoke("TimeTrail");
         CALROLINGlobalVariables.fireBullet = false;
         car.GetComponent<CarController>().steer_Buttons.SetActive(false);
         car.GetComponent<CarController>().steer_Accelorometer.SetActive(false);

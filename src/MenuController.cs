@@ -306,6 +306,12 @@ public class MenuController : MonoBehaviour
 
     void OnRequestFinishedRegister(HTTPRequest request, HTTPResponse response)
     {
+        // A failed request has no response: the register screen stays for another try.
+        if (response == null)
+        {
+            loadingScreen.SetActive(false);
+            return;
+        }
 
         // The reply must be a JSON object whose "data" object holds "id" and "username". A missing
         // key throws before anything is saved.
@@ -370,6 +376,12 @@ public class MenuController : MonoBehaviour
             Destroy(pooledPlayers[rowIndex]);
         }
 
+        // A failed request has no response: the leaderboard shows no rows.
+        if (response == null)
+        {
+            loadingScreen.SetActive(false);
+            return;
+        }
 
 
         IDictionary action_item = (IDictionary)Json.Deserialize(response.DataAsText);

@@ -28,6 +28,13 @@ public static class ScoreServer
         Task.Run(Serve);
     }
 
+    /// <summary>Stops listening, as a server that is down, until Start is called again.</summary>
+    public static void Stop()
+    {
+        listener.Close();
+        listener = null;
+    }
+
     static async Task Serve()
     {
         while (true)

@@ -33,7 +33,13 @@ public class MenuTests
     {
         Play.Menu();
         MenuController menu = Play.Get<MenuController>();
-        Play.Run("set RegisterInput Rider", "call MenuController Submit_Register");
+        ScoreServer.Stop();
+        Play.Run("set RegisterInput Rider", "call MenuController Submit_Register", "wait 0.02");
+        ScoreServer.Start(Constant_Manager.API_URL);
+        Assert.False(menu.loadingScreen.activeSelf);
+        Assert.True(menu.registerUserScreen.activeSelf);
+
+        Play.Run("call MenuController Submit_Register");
         Assert.True(menu.loadingScreen.activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("UserRegistered"));
 

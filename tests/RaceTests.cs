@@ -368,6 +368,8 @@ public class RaceTests
         Play.Run("set SoundToggle off", "call Button_Manager SoundToggleValChange");
         Assert.Equal(0, PlayerPrefs.GetInt("IsSound"));
         Assert.All(buttons.soundAudioSource, s => Assert.False(s.GetComponent<AudioSource>().enabled));
+        Play.Run("set SoundToggle on", "call Button_Manager SoundToggleValChange");
+        Assert.Equal(new[] { true, true, false, false, false, false, true }, buttons.soundAudioSource.Select(s => s.GetComponent<AudioSource>().enabled));
 
         Play.Run("press Escape", "release Escape", "wait 0.05");
         Assert.False(buttons.settingScreen.activeSelf);

@@ -30,6 +30,11 @@ public class ScoreTests
 
         Play.Run("call MenuController Back_Leaderboard_Screen_Btn", "call MenuController Mode1_Btn", "wait 0.02");
         Assert.Equal(rows.Count, Rows().Count);
+        ScoreServer.Stop();
+        Play.Run("call MenuController Back_Leaderboard_Screen_Btn", "call MenuController Mode1_Btn", "wait 0.02");
+        ScoreServer.Start(Constant_Manager.API_URL);
+        Assert.False(menu.loadingScreen.activeSelf);
+        Assert.Empty(Rows());
         Play.Run("press Escape", "release Escape", "wait 0.05");
         Assert.False(menu.leaderBoardScreen.activeSelf);
         Assert.True(menu.leaderBoard_Mode_Screen.activeSelf);
