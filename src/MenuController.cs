@@ -315,17 +315,15 @@ public class MenuController : MonoBehaviour
 
         // The reply must be a JSON object whose "data" object holds "id" and "username". A missing
         // key throws before anything is saved.
-        IDictionary action_item = (IDictionary)Json.Deserialize(response.DataAsText);
-         IDictionary tempdata = (IDictionary)action_item["data"];
+        IDictionary reply = (IDictionary)Json.Deserialize(response.DataAsText);
+        IDictionary replyData = (IDictionary)reply["data"];
 
-        List<Data> locations = new List<Data>();
-        Data location = new Data();
-        location.id = tempdata["id"].ToString();
-        location.username = tempdata["username"].ToString();
-        locations.Add(location);
+        Data user = new Data();
+        user.id = replyData["id"].ToString();
+        user.username = replyData["username"].ToString();
 
         // The ID is stored as a string and later sent as player_id with each leaderboard request.
-        PlayerPrefs.SetString("UserID", locations[0].id.ToString());
+        PlayerPrefs.SetString("UserID", user.id);
         // The flag is set only after the ID is saved, so the register screen is skipped from now
         // on.
         PlayerPrefs.SetInt("UserRegistered", 1);
@@ -370,10 +368,10 @@ public class MenuController : MonoBehaviour
     void OnRequestFinishedLeaderboard(HTTPRequest request, HTTPResponse response)
     {
         //Destroy previous rows
-        GameObject[] pooledPlayers = GameObject.FindGameObjectsWithTag("Row");
-        for ( int rowIndex = 0; rowIndex < pooledPlayers.Length; rowIndex++ )
+        GameObject[] previousRows = GameObject.FindGameObjectsWithTag("Row");
+        for ( int rowIndex = 0; rowIndex < previousRows.Length; rowIndex++ )
         {
-            Destroy(pooledPlayers[rowIndex]);
+            Destroy(previousRows[rowIndex]);
         }
 
         // A failed request has no response: the leaderboard shows no rows.
@@ -384,59 +382,54 @@ public class MenuController : MonoBehaviour
         }
 
 
-        IDictionary action_item = (IDictionary)Json.Deserialize(response.DataAsText);
-        IDictionary action_item_User_Position = (IDictionary)Json.Deserialize(action_item["user_position"] + "");
+        IDictionary reply = (IDictionary)Json.Deserialize(response.DataAsText);
 
-        List<UserPosition> locations_User_Position = new List<UserPosition>();
-        int i = 0;
+        List<UserPosition> userPositions = new List<UserPosition>();
         // user_position must be a list. Only its first entry is shown, and an empty list makes the
         // index below throw.
-        foreach (IDictionary data in action_item["user_position"] as IList)
+        foreach (IDictionary data in reply["user_position"] as IList)
         {
-            UserPosition location = new UserPosition();
-            location.position = data["position"].ToString();
-            location.username = data["username"].ToString();
-            location.score = data["score"].ToString();
-            locations_User_Position.Add(location);
-            i++;
+            UserPosition userPosition = new UserPosition();
+            userPosition.position = data["position"].ToString();
+            userPosition.username = data["username"].ToString();
+            userPosition.score = data["score"].ToString();
+            userPositions.Add(userPosition);
         }
 
 
         // Children 0, 1 and 2 must hold Text components for position, username and score, in that
         // order. The leaderboard_Row prefab follows the same layout.
-        userPostion_Row.transform.GetChild(0).gameObject.GetComponent<Text>().text = "" + locations_User_Position[0].position;
-        userPostion_Row.transform.GetChild(1).gameObject.GetComponent<Text>().text = "" + locations_User_Position[0].username;
-        userPostion_Row.transform.GetChild(2).gameObject.GetComponent<Text>().text = "" + locations_User_Position[0].score;
+        userPostion_Row.transform.GetChild(0).gameObject.GetComponent<Text>().text = "" + userPositions[0].position;
+        userPostion_Row.transform.GetChild(1).gameObject.GetComponent<Text>().text = "" + userPositions[0].username;
+        userPostion_Row.transform.GetChild(2).gameObject.GetComponent<Text>().text = "" + userPositions[0].score;
 
 
 
 
-        List<Leaderboard> locations = new List<Leaderboard>();
-        int j = 0;
+        List<Leaderboard> entries = new List<Leaderboard>();
         // Each entry needs position, username and score. The server's order is kept as given.
-        foreach (IDictionary data in action_item["leaderboard"] as IList)
+        foreach (IDictionary data in reply["leaderboard"] as IList)
         {
-            Leaderboard location = new Leaderboard();
-            location.position = data["position"].ToString();
-            location.username = data["username"].ToString();
-            location.score = data["score"].ToString();
-            locations.Add(location);
-            j++;
+            Leaderboard entry = new Leaderboard();
+            entry.position = data["position"].ToString();
+            entry.username = data["username"].ToString();
+            entry.score = data["score"].ToString();
+            entries.Add(entry);
         }
 
 
 
-        for (int k = 0; k < locations.Count; k++)
+        for (int k = 0; k < entries.Count; k++)
         {
-            GameObject coin = (GameObject)(GameObject)Instantiate(leaderboard_Row, new Vector3(0, 0, 0), Quaternion.identity);
+            GameObject row = Instantiate(leaderboard_Row, new Vector3(0, 0, 0), Quaternion.identity);
             // Scale is set back to 1 after reparenting, because assigning parent keeps the world
             // scale.
-            coin.transform.parent = row_Parent.transform;
-            coin.transform.localScale = new Vector3(1, 1, 1);
+            row.transform.parent = row_Parent.transform;
+            row.transform.localScale = new Vector3(1, 1, 1);
 
-            coin.transform.GetChild(0).gameObject.GetComponent<Text>().text = "" + locations[k].position;
-            coin.transform.GetChild(1).gameObject.GetComponent<Text>().text = "" + locations[k].username;
-            coin.transform.GetChild(2).gameObject.GetComponent<Text>().text = "" + locations[k].score;
+            row.transform.GetChild(0).gameObject.GetComponent<Text>().text = "" + entries[k].position;
+            row.transform.GetChild(1).gameObject.GetComponent<Text>().text = "" + entries[k].username;
+            row.transform.GetChild(2).gameObject.GetComponent<Text>().text = "" + entries[k].score;
         }
 
         // The loading screen is hidden only after every row is built.
