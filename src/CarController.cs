@@ -31,7 +31,7 @@ public class CarController : MonoBehaviour
     public GameObject[] nosEffect;
     private bool isNosOn = false;
     public Toggle controllToggle;
-    Vector3 temp;
+    Vector3 steerPosition;
     public GameObject steer_Buttons;
     public GameObject steer_Accelorometer;
     public float target;
@@ -83,7 +83,7 @@ public class CarController : MonoBehaviour
     {
         isHit = false;
         isCarControl = false;
-        temp = transform.position;
+        steerPosition = transform.position;
         startPos = transform.position;
         target = 0;
         PlayerPrefs.SetInt("ZombieKill", 0);
@@ -102,7 +102,7 @@ public class CarController : MonoBehaviour
         // shows 2.50 and score 5000.
         distanceCovered = Vector3.Distance(startPos, transform.position) / 2000;
         distance.text = "" + distanceCovered.ToString("F");
-        score.text = "" + (int)((distanceCovered * 2000));
+        score.text = "" + (int)(distanceCovered * 2000);
         // Without boost this ramps at 15 per second up to originalSpeed; with boost the next block
         // keeps climbing to 1.5 times it.
         if (moveSpeed < originalSpeed)
@@ -225,12 +225,13 @@ public class CarController : MonoBehaviour
                     {
                         if (transform.rotation.y > -15)
                         {
-                            // temp carries the sideways x between frames. y and z are refreshed
-                            // from the transform before every write, so forward motion is kept.
-                            temp.x += 10 * Time.deltaTime * Input.acceleration.x * 3;
-                            temp.y = transform.position.y;
-                            temp.z = transform.position.z;
-                            transform.position = temp;
+                            // steerPosition carries the sideways x between frames. y and z are
+                            // refreshed from the transform before every write, so forward motion
+                            // is kept.
+                            steerPosition.x += 10 * Time.deltaTime * Input.acceleration.x * 3;
+                            steerPosition.y = transform.position.y;
+                            steerPosition.z = transform.position.z;
+                            transform.position = steerPosition;
                             target = Input.acceleration.x * -10;
                         }
                     }
@@ -242,33 +243,33 @@ public class CarController : MonoBehaviour
                          Mathf.LerpAngle(carBodys[PlayerPrefs.GetInt("SelectedCar", 0)].transform.localEulerAngles.z, target, 20 * Time.deltaTime));
                 if (Input.GetKey(KeyCode.LeftArrow) || left)
                 {
-                    temp.x -= (turnSpeed_NewControl * Time.deltaTime) * 0.5f;
-                    temp.y = transform.position.y;
-                    temp.z = transform.position.z;
-                    transform.position = temp;
+                    steerPosition.x -= (turnSpeed_NewControl * Time.deltaTime) * 0.5f;
+                    steerPosition.y = transform.position.y;
+                    steerPosition.z = transform.position.z;
+                    transform.position = steerPosition;
                     target = 5;
                 }
                 else if (Input.GetKey(KeyCode.RightArrow) || right)
                 {
-                    temp.x += (turnSpeed_NewControl * Time.deltaTime) * 0.5f;
-                    temp.y = transform.position.y;
-                    temp.z = transform.position.z;
-                    transform.position = temp;
+                    steerPosition.x += (turnSpeed_NewControl * Time.deltaTime) * 0.5f;
+                    steerPosition.y = transform.position.y;
+                    steerPosition.z = transform.position.z;
+                    transform.position = steerPosition;
                     target = -5;
                 }
-                // This clamp writes temp.x as well as the position, so the next frame's sideways
-                // move starts from the edge and not from beyond it.
+                // This clamp writes steerPosition.x as well as the position, so the next frame's
+                // sideways move starts from the edge and not from beyond it.
                 if (transform.position.x > 7)
                 {
-                    temp.x = 7;
-                    temp.z = transform.position.z;
-                    transform.position = temp;
+                    steerPosition.x = 7;
+                    steerPosition.z = transform.position.z;
+                    transform.position = steerPosition;
                 }
                 else if (transform.position.x < -7)
                 {
-                    temp.x = -7;
-                    temp.z = transform.position.z;
-                    transform.position = temp;
+                    steerPosition.x = -7;
+                    steerPosition.z = transform.position.z;
+                    transform.position = steerPosition;
                 }
             }
         }
@@ -337,8 +338,7 @@ public class CarController : MonoBehaviour
             // trigger entries.
             if (!col.gameObject.GetComponent<ZombieController>().isHit)
             {
-                int temp = PlayerPrefs.GetInt("ZombieKill") + 1;
-                PlayerPrefs.SetInt("ZombieKill", temp);
+                PlayerPrefs.SetInt("ZombieKill", PlayerPrefs.GetInt("ZombieKill") + 1);
                 zombiekilled.text = "" + PlayerPrefs.GetInt("ZombieKill");
                 // Each kill adds 0.1 to both bars, and only while both are below 1. fillAmount is
                 // a UI Image value clamped to 0..1.

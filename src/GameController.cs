@@ -451,7 +451,7 @@ public class GameController : MonoBehaviour
         audioSource.PlayOneShot(bulletSound);
         // The muzzle point is picked by the SelectedCar index, so bulletPlaceHolder needs an entry
         // for every car.
-        GameObject bulletObject = (GameObject)Instantiate(bulletPrefab, bulletPlaceHolder[PlayerPrefs.GetInt("SelectedCar", 0)].position, bulletPlaceHolder[PlayerPrefs.GetInt("SelectedCar", 0)].rotation);
+        GameObject bulletObject = Instantiate(bulletPrefab, bulletPlaceHolder[PlayerPrefs.GetInt("SelectedCar", 0)].position, bulletPlaceHolder[PlayerPrefs.GetInt("SelectedCar", 0)].rotation);
         bulletObject.GetComponent<Rigidbody>().velocity = bulletObject.transform.forward * 500;
         // Each bullet is destroyed after 2 seconds, about 1000 units at this speed.
         Destroy(bulletObject, 2);

@@ -32,25 +32,25 @@ public class HurdleController : MonoBehaviour
             // destroys it, though hits still count.
             if (PlayerPrefs.GetInt("SelectedGun") == 0 && bulletHitCounter >= 3)
             {
-                GameObject toDestroyReal = Instantiate(explosion, transform.position, Quaternion.identity);
+                GameObject explosionObject = Instantiate(explosion, transform.position, Quaternion.identity);
                 // Explosion is lifted one unit above the obstacle's centre, then removed after two
                 // seconds.
-                toDestroyReal.transform.position = new Vector3(transform.position.x, transform.position.y + 1f, transform.position.z);
-                Destroy(toDestroyReal, 2f);
+                explosionObject.transform.position = new Vector3(transform.position.x, transform.position.y + 1f, transform.position.z);
+                Destroy(explosionObject, 2f);
                 Destroy(this.gameObject);
             }
             else if (PlayerPrefs.GetInt("SelectedGun") == 1 && bulletHitCounter >= 2)
             {
-                GameObject toDestroyReal = Instantiate(explosion, transform.position, Quaternion.identity);
-                toDestroyReal.transform.position = new Vector3(transform.position.x, transform.position.y + 1f, transform.position.z);
-                Destroy(toDestroyReal, 2f);
+                GameObject explosionObject = Instantiate(explosion, transform.position, Quaternion.identity);
+                explosionObject.transform.position = new Vector3(transform.position.x, transform.position.y + 1f, transform.position.z);
+                Destroy(explosionObject, 2f);
                 Destroy(this.gameObject);
             }
             else if (PlayerPrefs.GetInt("SelectedGun") == 2 && bulletHitCounter >= 1)
             {
-                GameObject toDestroyReal = Instantiate(explosion, transform.position, Quaternion.identity);
-                toDestroyReal.transform.position = new Vector3(transform.position.x, transform.position.y + 1f, transform.position.z);
-                Destroy(toDestroyReal, 2f);
+                GameObject explosionObject = Instantiate(explosion, transform.position, Quaternion.identity);
+                explosionObject.transform.position = new Vector3(transform.position.x, transform.position.y + 1f, transform.position.z);
+                Destroy(explosionObject, 2f);
                 Destroy(this.gameObject);
             }
 
